@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Reflection;
 using System.Threading;
 
@@ -314,4 +315,18 @@ internal class AssemblyResolver
 	}
 
 	private delegate string StringDecoder(int key);
+}
+
+internal class ResourceStreamWrapper
+{
+	public static MemoryStream Unwrap(Stream stream)
+	{
+		MemoryStream result = new MemoryStream();
+		using (DeflateStream deflate = new DeflateStream(stream, CompressionMode.Decompress))
+		{
+			deflate.CopyTo(result);
+		}
+		result.Position = 0;
+		return result;
+	}
 }
