@@ -206,7 +206,7 @@ internal class AssemblyResolver
 
 	private static int registered;
 
-	private static string[] resourceNames;
+	private static volatile string[] resourceNames;
 
 	private static StringDecoder decoder;
 
@@ -306,12 +306,18 @@ internal class AssemblyResolver
 			}
 			names[i] = new string(chars);
 		}
-		resourceNames = names;
 
 		int length = reader.ReadInt32() ^ 1306292401;
 		byte[] data = new byte[length];
 		reader.Read(data, 0, length);
-		return Assembly.Load(data);
+		try
+		{
+			return loadedAssembly = Assembly.Load(data);
+		}
+		finally
+		{
+			resourceNames = names;
+		}
 	}
 
 	private delegate string StringDecoder(int key);
