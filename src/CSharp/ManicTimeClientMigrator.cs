@@ -37,7 +37,7 @@ internal class ResourceReader
 		{
 			if (stream != null)
 			{
-				((IDisposable)stream).Dispose();
+				stream.Dispose();
 			}
 		}
 	}
