@@ -68,7 +68,7 @@ internal class ResourceReader
 
 		static ResourceData()
 		{
-			ResourceName = new StringProvider(BuildString);
+			ResourceName = BuildString;
 			Instance = new ResourceData();
 		}
 
@@ -213,7 +213,7 @@ internal class AssemblyResolver
 	static AssemblyResolver()
 	{
 		syncRoot = new object();
-		decoder = new StringDecoder(DecodeString);
+		decoder = DecodeString;
 	}
 
 	public static void RegisterResolver()
@@ -225,7 +225,7 @@ internal class AssemblyResolver
 				Monitor.Enter(syncRoot);
 				if (registered == 0)
 				{
-					AppDomain.CurrentDomain.ResourceResolve += new ResolveEventHandler(OnResourceResolve);
+					AppDomain.CurrentDomain.ResourceResolve += OnResourceResolve;
 					registered = 1;
 				}
 			}
